@@ -1,0 +1,3 @@
+public class C_ButtonTypes {
+	public enum me_ButtonType { Play, Back, SoundOn, SoundOff, Buy, Exit, Like, Studio }
+}
