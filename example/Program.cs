@@ -13,13 +13,14 @@ public class Program {
 		f_Print();
 		for (string line; !Application.m_Quit && (line = Console.ReadLine()) != null;) {
 			var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			var command = words.FirstOrDefault();
 			try {
 				var v = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
-				if (words.FirstOrDefault() == "click" && v.Length == 2) {
+				if (command == "click" && v.Length == 2) {
 					f_Click(v[0], v[1]);
-				} else if (words.FirstOrDefault() == "drag" && v.Length == 4) {
+				} else if (command == "drag" && v.Length == 4) {
 					f_Drag(v[0], v[1], v[2], v[3]);
-				} else if (words.FirstOrDefault() == "wait" && v.Length == 1) {
+				} else if (command == "wait" && v.Length == 1) {
 					f_Wait(v[0]);
 				} else {
 					throw new FormatException();
