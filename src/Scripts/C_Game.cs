@@ -96,7 +96,7 @@ public class C_Game : MonoBehaviour {
 	void f_PullBubbles () {
 		var bubble = ml_bubbles[Random.Range(0, ml_bubbles.Count)];
 		for (var i = 0; i < 8; i++) {			
-			var b = GameObject.Instantiate(bubble, new Vector3(UnityEngine.Random.Range(-1.37f, 0.7f), UnityEngine.Random.Range(-0.35f, 0.7f), 1), Quaternion.identity)  as GameObject;			
+			var b = GameObject.Instantiate(bubble, new Vector3(UnityEngine.Random.Range(-1.37f, 0.7f), UnityEngine.Random.Range(-0.35f, 0.7f), 1), Quaternion.identity);			
 			ml_bubblesScene.Add(b);
 			b.GetComponent<C_Bubble>().f_Pull();
 		}

@@ -18,7 +18,7 @@ public class C_Locations : MonoBehaviour {
 
 	public void f_SaveInList() {
 			ml_lastlocas.Add(mc_location);
-			if (ml_lastlocas.ToArray().Length == 4) {
+			if (ml_lastlocas.Count == 4) {
 			ml_lastlocas.RemoveAt(0);
 		}
 	}
