@@ -322,24 +322,24 @@ namespace UnityEngine {
 	public static class Input {
 		public static Vector3 mousePosition;
 		public static bool m_Held;
-		static bool s_Was, s_Down, s_Up;
+		static bool m_Was, m_Down, m_Up;
 
 		internal static void f_Frame() {
-			s_Down = m_Held && !s_Was;
-			s_Up = !m_Held && s_Was;
-			s_Was = m_Held;
+			m_Down = m_Held && !m_Was;
+			m_Up = !m_Held && m_Was;
+			m_Was = m_Held;
 		}
 
-		public static bool GetMouseButtonDown(int button) => s_Down;
-		public static bool GetMouseButtonUp(int button) => s_Up;
+		public static bool GetMouseButtonDown(int button) => m_Down;
+		public static bool GetMouseButtonUp(int button) => m_Up;
 		public static bool GetMouseButton(int button) => m_Held;
 	}
 
 	public static class Random {
-		static System.Random s_Random = new System.Random();
+		static System.Random m_Random = new System.Random();
 
-		public static int Range(int min, int max) => s_Random.Next(min, max);
-		public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
+		public static int Range(int min, int max) => m_Random.Next(min, max);
+		public static float Range(float min, float max) => min + (float)m_Random.NextDouble() * (max - min);
 	}
 
 	public static class Time {

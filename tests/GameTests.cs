@@ -172,7 +172,7 @@ public class GameTests {
 		Assert.True(Application.m_Quit);
 	}
 
-	// The rules the jobs rest on.
+	// The rules the game rests on.
 
 	[Fact]
 	public void NoneOfTheLastThreeFinishedLocationsComesAgain () {
